@@ -1,0 +1,67 @@
+using System.Runtime.CompilerServices;
+
+namespace PSInterface
+{
+	/// <summary>
+	/// Each call connects with the given credentials and passes flag 0 to the native export or
+	/// import.
+	/// </summary>
+	public class CRemoteSettings : ARemoteSettings
+	{
+		public CRemoteSettings()
+		{
+		}
+
+		public override bool Export(string username, string password, string server, string filePath, out string error)
+		{
+			error = string.Empty;
+			bool flag = false;
+			// An empty path fails before connecting, with error left empty.
+			if (string.IsNullOrEmpty(filePath))
+			{
+				return flag;
+			}
+			flag = this.Connect(username, password, server);
+			if (!flag)
+			{
+				return false;
+			}
+			flag = false;
+			int num = 0;
+			if (!this.Extern_Export(filePath, num))
+			{
+				// The connection is closed only on failure. GetLastError is read after Disconnect,
+				// so its text depends on what the handle still reports.
+				this.Disconnect();
+				error = this.GetLastError();
+				return flag;
+			}
+			return !flag;
+		}
+
+		public override bool Import(string username, string password, string server, string filePath, out string error)
+		{
+			error = string.Empty;
+			bool flag = false;
+			if (string.IsNullOrEmpty(filePath))
+			{
+				return flag;
+			}
+			flag = this.Connect(username, password, server);
+			if (!flag)
+			{
+				return false;
+			}
+			// flag is true from here, so the failure path returns false and the success path true.
+			flag = !flag;
+			int num = 0;
+			if (!this.Extern_Import(filePath, num))
+			{
+				this.Disconnect();
+				error = this.GetLastError();
+				return flag;
+			}
+			return !flag;
+		}
+	}
+}

@@ -1,0 +1,77 @@
+using System;
+using System.Management.Automation;
+
+namespace PSInterface
+{
+	/// <summary>
+	/// Exports the settings reachable through the agent into the XML file at FilePath.
+	/// </summary>
+	[Cmdlet("Get", "Settings", new string[] { })]
+	public class GetSettings : Cmdlet
+	{
+		[Parameter(Mandatory=true, Position=0, ValueFromPipeline=true, ValueFromPipelineByPropertyName=true, HelpMessage="Remote Agent Username")]
+		[Alias(new string[] { "Remote Servers Username" })]
+		public string Username
+		{
+			get;
+			set;
+		}
+
+		[Parameter(Mandatory=true, Position=1, ValueFromPipeline=true, ValueFromPipelineByPropertyName=true, HelpMessage="Remote Agent Password")]
+		[Alias(new string[] { "Remote Servers Password" })]
+		public string Password
+		{
+			get;
+			set;
+		}
+
+		[Parameter(Mandatory=false, Position=2, ValueFromPipeline=true, ValueFromPipelineByPropertyName=true, HelpMessage="Remote Agent Server")]
+		[Alias(new string[] { "Remote Servers Server" })]
+		public string Server
+		{
+			get;
+			set;
+		}
+
+		[Parameter(Mandatory=true, Position=3, ValueFromPipeline=true, ValueFromPipelineByPropertyName=true, HelpMessage="Location where to save setting")]
+		[Alias(new string[] { "Local XML Path" })]
+		public string FilePath
+		{
+			get;
+			set;
+		}
+
+		public GetSettings()
+		{
+		}
+
+		protected override void ProcessRecord()
+		{
+			Console.WriteLine("Exporting Settings...");
+			CRemoteSettings cRemoteSetting = new CRemoteSettings();
+			string empty = string.Empty;
+			// An omitted Server falls back to the local machine, so only Username, Password and
+			// FilePath are required.
+			if (this.Server == null)
+			{
+				this.Server = "localhost";
+			}
+			// On failure the error text only appears with -Verbose; connection failures leave it
+			// empty and print to the console instead.
+			if (!cRemoteSetting.Export(this.Username, this.Password, this.Server, this.FilePath, out empty))
+			{
+				if (!string.IsNullOrEmpty(empty))
+				{
+					this.WriteVerbose(empty);
+				}
+			}
+			else
+			{
+				Console.WriteLine(string.Concat("Settings Exported at ", this.FilePath));
+			}
+			// Each pipeline record makes its own connection, because a new CRemoteSettings is
+			// built per record.
+			base.ProcessRecord();
+		}
+	}
+}

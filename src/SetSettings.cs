@@ -1,0 +1,80 @@
+using System;
+using System.IO;
+using System.Management.Automation;
+
+namespace PSInterface
+{
+	/// <summary>
+	/// Loads settings from the XML file at FilePath into the agent.
+	/// </summary>
+	[Cmdlet("Set", "Settings", new string[] { })]
+	public class SetSettings : Cmdlet
+	{
+		[Parameter(Mandatory=true, Position=0, ValueFromPipeline=true, ValueFromPipelineByPropertyName=true, HelpMessage="Remote Agent Username")]
+		[Alias(new string[] { "Remote Servers Username" })]
+		public string Username
+		{
+			get;
+			set;
+		}
+
+		[Parameter(Mandatory=true, Position=1, ValueFromPipeline=true, ValueFromPipelineByPropertyName=true, HelpMessage="Remote Agent Password")]
+		[Alias(new string[] { "Remote Servers Password" })]
+		public string Password
+		{
+			get;
+			set;
+		}
+
+		[Parameter(Mandatory=false, Position=2, ValueFromPipeline=true, ValueFromPipelineByPropertyName=true, HelpMessage="Remote Agent Server")]
+		[Alias(new string[] { "Remote Servers Server" })]
+		public string Server
+		{
+			get;
+			set;
+		}
+
+		[Parameter(Mandatory=true, Position=3, ValueFromPipeline=true, ValueFromPipelineByPropertyName=true, HelpMessage="Location to save XML At")]
+		[Alias(new string[] { "Local XML Path" })]
+		public string FilePath
+		{
+			get;
+			set;
+		}
+
+		public SetSettings()
+		{
+		}
+
+		protected override void ProcessRecord()
+		{
+			Console.WriteLine("Importing Settings...");
+			CRemoteSettings cRemoteSetting = new CRemoteSettings();
+			string empty = string.Empty;
+			// An omitted Server defaults to localhost, as in Get-Settings.
+			if (this.Server == null)
+			{
+				this.Server = "localhost";
+			}
+			// Checking the file first avoids a connection and login attempt when the file is
+			// missing. A missing file is only printed, not written as a PowerShell error.
+			if (!File.Exists(this.FilePath))
+			{
+				Console.WriteLine(string.Concat(this.FilePath, " does not exist."));
+			}
+			else if (!cRemoteSetting.Import(this.Username, this.Password, this.Server, this.FilePath, out empty))
+			{
+				if (!string.IsNullOrEmpty(empty))
+				{
+					this.WriteVerbose(empty);
+				}
+			}
+			else
+			{
+				Console.WriteLine(string.Concat("Settings Import Successful, From: ", this.FilePath));
+			}
+			// Each record builds its own CRemoteSettings and therefore makes its own connection.
+			base.ProcessRecord();
+		}
+	}
+}

@@ -1,0 +1,12 @@
+namespace PSInterface
+{
+	/// <summary>
+	/// Ordinals 0 to 2. The export and import calls pass the literal 0, which equals All.
+	/// </summary>
+	internal enum SettingsFlags
+	{
+		All,
+		Global,
+		Farm
+	}
+}
