@@ -6,7 +6,7 @@ namespace PSInterface
 	/// <summary>
 	/// Exports the settings reachable through the agent into the XML file at FilePath.
 	/// </summary>
-	[Cmdlet("Get", "Settings", new string[] { })]
+	[Cmdlet("Get", "Settings")]
 	public class GetSettings : Cmdlet
 	{
 		[Parameter(Mandatory=true, Position=0, ValueFromPipeline=true, ValueFromPipelineByPropertyName=true, HelpMessage="Remote Agent Username")]

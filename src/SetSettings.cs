@@ -7,7 +7,7 @@ namespace PSInterface
 	/// <summary>
 	/// Loads settings from the XML file at FilePath into the agent.
 	/// </summary>
-	[Cmdlet("Set", "Settings", new string[] { })]
+	[Cmdlet("Set", "Settings")]
 	public class SetSettings : Cmdlet
 	{
 		[Parameter(Mandatory=true, Position=0, ValueFromPipeline=true, ValueFromPipelineByPropertyName=true, HelpMessage="Remote Agent Username")]
