@@ -24,18 +24,21 @@ namespace PSInterface
 			flag = this.Connect(username, password, server);
 			if (!flag)
 			{
+				this.Shutdown();
 				return false;
 			}
 			flag = false;
 			int num = 0;
 			if (!this.Extern_Export(filePath, num))
 			{
-				// The connection is closed only on failure. GetLastError is read after Disconnect,
-				// so its text depends on what the handle still reports.
-				this.Disconnect();
+				// GetLastError is read while the connection is still open.
 				error = this.GetLastError();
+				this.Disconnect();
+				this.Shutdown();
 				return flag;
 			}
+			this.Disconnect();
+			this.Shutdown();
 			return !flag;
 		}
 
@@ -50,6 +53,7 @@ namespace PSInterface
 			flag = this.Connect(username, password, server);
 			if (!flag)
 			{
+				this.Shutdown();
 				return false;
 			}
 			// flag is true from here, so the failure path returns false and the success path true.
@@ -57,10 +61,13 @@ namespace PSInterface
 			int num = 0;
 			if (!this.Extern_Import(filePath, num))
 			{
-				this.Disconnect();
 				error = this.GetLastError();
+				this.Disconnect();
+				this.Shutdown();
 				return flag;
 			}
+			this.Disconnect();
+			this.Shutdown();
 			return !flag;
 		}
 	}

@@ -7,7 +7,7 @@ namespace PSInterface
 	/// Exports the settings reachable through the agent into the XML file at FilePath.
 	/// </summary>
 	[Cmdlet("Get", "Settings")]
-	public class GetSettings : Cmdlet
+	public class GetSettings : PSCmdlet
 	{
 		[Parameter(Mandatory=true, Position=0, ValueFromPipeline=true, ValueFromPipelineByPropertyName=true, HelpMessage="Remote Agent Username")]
 		[Alias(new string[] { "Remote Servers Username" })]
@@ -56,9 +56,11 @@ namespace PSInterface
 			{
 				this.Server = "localhost";
 			}
+			// A relative FilePath is taken from PowerShell's current location.
+			string filePath = this.GetUnresolvedProviderPathFromPSPath(this.FilePath);
 			// On failure the error text only appears with -Verbose; connection failures leave it
 			// empty and print to the console instead.
-			if (!cRemoteSetting.Export(this.Username, this.Password, this.Server, this.FilePath, out empty))
+			if (!cRemoteSetting.Export(this.Username, this.Password, this.Server, filePath, out empty))
 			{
 				if (!string.IsNullOrEmpty(empty))
 				{

@@ -8,7 +8,7 @@ namespace PSInterface
 	/// Loads settings from the XML file at FilePath into the agent.
 	/// </summary>
 	[Cmdlet("Set", "Settings")]
-	public class SetSettings : Cmdlet
+	public class SetSettings : PSCmdlet
 	{
 		[Parameter(Mandatory=true, Position=0, ValueFromPipeline=true, ValueFromPipelineByPropertyName=true, HelpMessage="Remote Agent Username")]
 		[Alias(new string[] { "Remote Servers Username" })]
@@ -56,13 +56,15 @@ namespace PSInterface
 			{
 				this.Server = "localhost";
 			}
+			// A relative FilePath is taken from PowerShell's current location.
+			string filePath = this.GetUnresolvedProviderPathFromPSPath(this.FilePath);
 			// Checking the file first avoids a connection and login attempt when the file is
 			// missing. A missing file is only printed, not written as a PowerShell error.
-			if (!File.Exists(this.FilePath))
+			if (!File.Exists(filePath))
 			{
 				Console.WriteLine(string.Concat(this.FilePath, " does not exist."));
 			}
-			else if (!cRemoteSetting.Import(this.Username, this.Password, this.Server, this.FilePath, out empty))
+			else if (!cRemoteSetting.Import(this.Username, this.Password, this.Server, filePath, out empty))
 			{
 				if (!string.IsNullOrEmpty(empty))
 				{

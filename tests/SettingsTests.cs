@@ -62,10 +62,10 @@ namespace PSInterface.Tests
 		[Fact]
 		public void GetSettingsExportsTheAgentSettings()
 		{
-			string outFile = Path.Combine(this.folder, "out.xml");
-			string[] printed = this.Run("Get-Settings -Username admin -Password secret -FilePath '" + outFile + "'", out _);
-			Assert.Equal(new[] { "Exporting Settings...", "Settings Exported at " + outFile }, printed);
-			Assert.Equal(AgentDocument, File.ReadAllText(outFile));
+			// A relative path is taken from PowerShell's location, not the process's working folder.
+			string[] printed = this.Run("$ExecutionContext.SessionState.Path.SetLocation('" + this.folder + "'); Get-Settings -Username admin -Password secret -FilePath out.xml", out _);
+			Assert.Equal(new[] { "Exporting Settings...", "Settings Exported at out.xml" }, printed);
+			Assert.Equal(AgentDocument, File.ReadAllText(Path.Combine(this.folder, "out.xml")));
 			// The snap-in registers each cmdlet under the name of its Cmdlet attribute.
 			foreach (CmdletConfigurationEntry entry in new RASPSSnapIn().Cmdlets)
 			{
@@ -79,8 +79,8 @@ namespace PSInterface.Tests
 		{
 			string farmFile = Path.Combine(this.folder, "farm.xml");
 			File.WriteAllText(farmFile, "<Settings><Farm Name=\"South\"/></Settings>");
-			string[] printed = this.Run("Set-Settings -Username admin -Password secret -FilePath '" + farmFile + "'", out _);
-			Assert.Equal(new[] { "Importing Settings...", "Settings Import Successful, From: " + farmFile }, printed);
+			string[] printed = this.Run("$ExecutionContext.SessionState.Path.SetLocation('" + this.folder + "'); Set-Settings -Username admin -Password secret -FilePath farm.xml", out _);
+			Assert.Equal(new[] { "Importing Settings...", "Settings Import Successful, From: farm.xml" }, printed);
 			Assert.Equal(File.ReadAllText(farmFile), File.ReadAllText(this.agentFile));
 		}
 
