@@ -11,7 +11,7 @@ namespace PSInterface
 	public class SetSettings : PSCmdlet
 	{
 		[Parameter(Mandatory=true, Position=0, ValueFromPipeline=true, ValueFromPipelineByPropertyName=true, HelpMessage="Remote Agent Username")]
-		[Alias(new string[] { "Remote Servers Username" })]
+		[Alias("Remote Servers Username")]
 		public string Username
 		{
 			get;
@@ -19,7 +19,7 @@ namespace PSInterface
 		}
 
 		[Parameter(Mandatory=true, Position=1, ValueFromPipeline=true, ValueFromPipelineByPropertyName=true, HelpMessage="Remote Agent Password")]
-		[Alias(new string[] { "Remote Servers Password" })]
+		[Alias("Remote Servers Password")]
 		public string Password
 		{
 			get;
@@ -27,7 +27,7 @@ namespace PSInterface
 		}
 
 		[Parameter(Mandatory=false, Position=2, ValueFromPipeline=true, ValueFromPipelineByPropertyName=true, HelpMessage="Remote Agent Server")]
-		[Alias(new string[] { "Remote Servers Server" })]
+		[Alias("Remote Servers Server")]
 		public string Server
 		{
 			get;
@@ -35,7 +35,7 @@ namespace PSInterface
 		}
 
 		[Parameter(Mandatory=true, Position=3, ValueFromPipeline=true, ValueFromPipelineByPropertyName=true, HelpMessage="Location to save XML At")]
-		[Alias(new string[] { "Local XML Path" })]
+		[Alias("Local XML Path")]
 		public string FilePath
 		{
 			get;
