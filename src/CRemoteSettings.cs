@@ -13,60 +13,51 @@ namespace PSInterface
 		public override bool Export(string username, string password, string server, string filePath, out string error)
 		{
 			error = string.Empty;
-			bool flag = false;
 			// An empty path fails before connecting, with error left empty.
 			if (string.IsNullOrEmpty(filePath))
 			{
-				return flag;
+				return false;
 			}
-			flag = this.Connect(username, password, server);
-			if (!flag)
+			if (!this.Connect(username, password, server))
 			{
 				this.Shutdown();
 				return false;
 			}
-			flag = false;
-			int num = 0;
-			if (!this.Extern_Export(filePath, num))
+			if (!this.Extern_Export(filePath, (int)SettingsFlags.All))
 			{
 				// GetLastError is read while the connection is still open.
 				error = this.GetLastError();
 				this.Disconnect();
 				this.Shutdown();
-				return flag;
+				return false;
 			}
 			this.Disconnect();
 			this.Shutdown();
-			return !flag;
+			return true;
 		}
 
 		public override bool Import(string username, string password, string server, string filePath, out string error)
 		{
 			error = string.Empty;
-			bool flag = false;
 			if (string.IsNullOrEmpty(filePath))
 			{
-				return flag;
+				return false;
 			}
-			flag = this.Connect(username, password, server);
-			if (!flag)
+			if (!this.Connect(username, password, server))
 			{
 				this.Shutdown();
 				return false;
 			}
-			// flag is true from here, so the failure path returns false and the success path true.
-			flag = !flag;
-			int num = 0;
-			if (!this.Extern_Import(filePath, num))
+			if (!this.Extern_Import(filePath, (int)SettingsFlags.All))
 			{
 				error = this.GetLastError();
 				this.Disconnect();
 				this.Shutdown();
-				return flag;
+				return false;
 			}
 			this.Disconnect();
 			this.Shutdown();
-			return !flag;
+			return true;
 		}
 	}
 }

@@ -1,7 +1,7 @@
 namespace PSInterface
 {
 	/// <summary>
-	/// Ordinals 0 to 2. The export and import calls pass the literal 0, which equals All.
+	/// Ordinals 0 to 2. The export and import calls pass All.
 	/// </summary>
 	internal enum SettingsFlags
 	{
