@@ -49,7 +49,7 @@ namespace PSInterface
 		{
 			Console.WriteLine("Exporting Settings...");
 			CRemoteSettings cRemoteSetting = new CRemoteSettings();
-			string empty = string.Empty;
+			string error = string.Empty;
 			// An omitted Server falls back to the local machine, so only Username, Password and
 			// FilePath are required.
 			if (this.Server == null)
@@ -60,11 +60,11 @@ namespace PSInterface
 			string filePath = this.GetUnresolvedProviderPathFromPSPath(this.FilePath);
 			// On failure the error text only appears with -Verbose; connection failures leave it
 			// empty and print to the console instead.
-			if (!cRemoteSetting.Export(this.Username, this.Password, this.Server, filePath, out empty))
+			if (!cRemoteSetting.Export(this.Username, this.Password, this.Server, filePath, out error))
 			{
-				if (!string.IsNullOrEmpty(empty))
+				if (!string.IsNullOrEmpty(error))
 				{
-					this.WriteVerbose(empty);
+					this.WriteVerbose(error);
 				}
 			}
 			else

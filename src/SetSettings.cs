@@ -50,7 +50,7 @@ namespace PSInterface
 		{
 			Console.WriteLine("Importing Settings...");
 			CRemoteSettings cRemoteSetting = new CRemoteSettings();
-			string empty = string.Empty;
+			string error = string.Empty;
 			// An omitted Server defaults to localhost, as in Get-Settings.
 			if (this.Server == null)
 			{
@@ -64,11 +64,11 @@ namespace PSInterface
 			{
 				Console.WriteLine(string.Concat(this.FilePath, " does not exist."));
 			}
-			else if (!cRemoteSetting.Import(this.Username, this.Password, this.Server, filePath, out empty))
+			else if (!cRemoteSetting.Import(this.Username, this.Password, this.Server, filePath, out error))
 			{
-				if (!string.IsNullOrEmpty(empty))
+				if (!string.IsNullOrEmpty(error))
 				{
-					this.WriteVerbose(empty);
+					this.WriteVerbose(error);
 				}
 			}
 			else
