@@ -39,7 +39,7 @@ namespace PSInterface
 		private static extern bool Sett_GetErrorCode(ulong hRemConn, ref uint dwErrorCode);
 
 		[DllImport("RemoteSettings.dll", EntryPoint="Sett_GetErrorInfo")]
-		private static extern bool Sett_GetErrorInfo(ulong hRemConn, ref IntPtr zsName);
+		private static extern bool Sett_GetErrorInfo(ulong hRemConn, ref IntPtr errorInfo);
 
 		[DllImport("RemoteSettings.dll", EntryPoint="Sett_Export")]
 		private static extern bool Sett_Export(ulong hRemConn, string smPath, int flag);
@@ -59,7 +59,7 @@ namespace PSInterface
 			{
 				ARemoteSettings.Sett_Shutdown();
 				// Clears the flag so a second Shutdown does nothing.
-				this.m_Started = !this.m_Started;
+				this.m_Started = false;
 			}
 		}
 
