@@ -23,17 +23,15 @@ namespace PSInterface
 				this.Shutdown();
 				return false;
 			}
-			if (!this.Extern_Export(filePath, (int)SettingsFlags.All))
+			bool exported = this.Extern_Export(filePath, (int)SettingsFlags.All);
+			if (!exported)
 			{
 				// GetLastError is read while the connection is still open.
 				error = this.GetLastError();
-				this.Disconnect();
-				this.Shutdown();
-				return false;
 			}
 			this.Disconnect();
 			this.Shutdown();
-			return true;
+			return exported;
 		}
 
 		public override bool Import(string username, string password, string server, string filePath, out string error)
@@ -48,16 +46,14 @@ namespace PSInterface
 				this.Shutdown();
 				return false;
 			}
-			if (!this.Extern_Import(filePath, (int)SettingsFlags.All))
+			bool imported = this.Extern_Import(filePath, (int)SettingsFlags.All);
+			if (!imported)
 			{
 				error = this.GetLastError();
-				this.Disconnect();
-				this.Shutdown();
-				return false;
 			}
 			this.Disconnect();
 			this.Shutdown();
-			return true;
+			return imported;
 		}
 	}
 }
